@@ -80,8 +80,9 @@ public class FoodItemCardInterface : MonoBehaviour
         MapParent.gameObject.SetActive(false);
         SeasonParent.SetActive(false);
         NutriscoreParent.SetActive(false);
+        DoubleIconParent.SetActive(false);
 
-        if (_foodItemData.Flag == Origin.None)
+        if (_foodItemData.Flag == OriginFlag.None)
         {
             FlagImage.gameObject.SetActive(false);
         }

@@ -210,8 +210,14 @@ public class GameManager : Singleton<GameManager>
             _continentMap.Add(continent_data.ContinentName, continent_data);
         }
 
-        // Subscribed in Start, so a level finalized before this Start runs is never seen here.
+        // Subscribed in Start, so a level finalized before this Start runs is never seen here; the
+        // persistent BootstrapManager outlives this scene, hence the unsubscription in OnDestroy.
         BootstrapManager.Instance.LoadLevelFinalized += BootstrapManager_OnLoadLevelFinalized;
+    }
+
+    private void OnDestroy()
+    {
+        BootstrapManager.Instance.LoadLevelFinalized -= BootstrapManager_OnLoadLevelFinalized;
     }
 
     public void InvokeFoodItemDropped()

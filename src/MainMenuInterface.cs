@@ -1,4 +1,3 @@
-using Febucci.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

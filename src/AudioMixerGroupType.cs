@@ -1,0 +1,8 @@
+// Values index AudioManager.MixerGroups, so the order must not change.
+public enum AudioMixerGroupType
+{
+    Master,
+    Music,
+    Gameplay,
+    UI
+}

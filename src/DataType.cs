@@ -1,0 +1,10 @@
+// Names are parsed from the table's DataType column.
+public enum DataType
+{
+    None,
+    Map,
+    Nutriscore,
+    Logo,
+    DoubleIcon,
+    Season
+}

@@ -1,0 +1,7 @@
+public enum DropLocationType
+{
+    None,
+    Grid,
+    Holder,
+    FoodItem
+}

@@ -1,0 +1,8 @@
+public enum GamePhase
+{
+    None,
+    Intro,
+    FoodSelection,
+    Gameplay,
+    Finished
+}

@@ -1,0 +1,5 @@
+public enum GridCellType
+{
+    Default,
+    Holder
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class PoolableDescription
+{
+    public GameObject poolablePrefab;
+    public int initialCount;
+}
