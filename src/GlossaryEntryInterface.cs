@@ -28,7 +28,9 @@ public class GlossaryEntryInterface : MonoBehaviour
 		}
 		else
 		{
-			// Locked entries show "???" and cannot be clicked.
+			// Locked entries show "???" and cannot be clicked; the term is cleared so that a reset
+			// entry is not translated back to its title when shown again.
+			EntryTitleLocalize.Term = string.Empty;
 			EntryTitleLocalize.GetComponent<TMPro.TMP_Text>().text = "???";
 		}
 

@@ -90,7 +90,8 @@ namespace DG.Tweening
             {
                 var (position, tween, callback) = _items[i];
                 if (time < position) continue;
-                if (tween != null) tween.GoTo(time - position);
+                // At the sequence's end every nested tween ends too, whatever the float rounding.
+                if (tween != null) tween.GoTo(time >= duration ? tween.duration : time - position);
                 else if (_calledBack.Add(i)) callback();
             }
         }

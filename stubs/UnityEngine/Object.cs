@@ -137,7 +137,7 @@ namespace UnityEngine
             fields = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!field.IsInitOnly && !field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(field.FieldType)
+                    if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(field.FieldType)
                         && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
                         fields.Add(field);
             return _serializedFields[type] = fields;
@@ -172,7 +172,7 @@ namespace UnityEngine
                     list.Add(CopyValue(item, map));
                 return list;
             }
-            if ((type.Attributes & TypeAttributes.Serializable) != 0 && !type.IsPrimitive && !type.IsEnum && type.Assembly != typeof(object).Assembly)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.IsPrimitive && !type.IsEnum && type.Assembly != typeof(object).Assembly)
             {
                 object copy = NewInstance(type);
                 CopySerialized(value, copy, map);
