@@ -411,7 +411,6 @@ public static class Scenes
         var grid_cell = cell.AddComponent<GridCell>();
         Set(grid_cell, "CellType", type);
         var box = cell.GetComponent<BoxCollider>();
-        if (!box) box = cell.AddComponent<BoxCollider>();
         box.center = center;
         box.size = size;
     }
@@ -465,7 +464,6 @@ public static class Scenes
     private static T Panel<T>(string name, Transform parent, bool is_shown_at_start) where T : FullInterfaceBase
     {
         var panel = Ui(name, parent, 0, 0);
-        panel.AddComponent<CanvasGroup>();
         var full_interface = panel.AddComponent<T>();
         Set(full_interface, "IsShownAtStart", is_shown_at_start);
         return full_interface;

@@ -126,7 +126,9 @@ public class MenuTests : GameTest
     {
         PlayerPrefs.SetInt("level_1_high_score", 10);
         PlayerPrefs.SetInt("level_2_high_score", 3);
-        Play("click LevelSelectionButton");
+        // Leaving a level reopens the level selection, from which another level loads cleanly.
+        StartLevel(1);
+        Play("click LeaveButton");
         Assert.True(Find<Image>("Level1StarsBackground").color == Color.white, "a full score lights the background");
 
         Play("click Tab2Button");

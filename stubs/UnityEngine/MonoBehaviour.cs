@@ -11,7 +11,8 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (!gameObject.activeInHierarchy)
+            // A destroyed behaviour counts as inactive.
+            if (!this || !gameObject.activeInHierarchy)
             {
                 Debug.LogError($"Coroutine couldn't be started because the game object '{name}' is inactive!", this);
                 return null;
