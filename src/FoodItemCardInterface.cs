@@ -80,7 +80,6 @@ public class FoodItemCardInterface : MonoBehaviour
         MapParent.gameObject.SetActive(false);
         SeasonParent.SetActive(false);
         NutriscoreParent.SetActive(false);
-        DoubleIconParent.SetActive(false);
 
         if (_foodItemData.Flag == OriginFlag.None)
         {
