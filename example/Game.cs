@@ -95,9 +95,9 @@ public static class Game
 
         Vector3 origin = text.transform.position;
         var event_data = new PointerEventData(EventSystem.current) { position = new Vector2(origin.x + character_index + 0.5f, origin.y) };
-        foreach (MonoBehaviour behaviour in text.GetComponentsInChildren<MonoBehaviour>())
+        foreach (MonoBehaviour behaviour in text.GetComponents<MonoBehaviour>())
         {
-            if (behaviour.gameObject == text.gameObject && behaviour.enabled && behaviour is IPointerClickHandler handler)
+            if (behaviour.enabled && behaviour is IPointerClickHandler handler)
             {
                 handler.OnPointerClick(event_data);
             }
