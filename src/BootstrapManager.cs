@@ -39,7 +39,9 @@ public class BootstrapManager : Singleton<BootstrapManager>
         float transition_duration = TransitionManager.Instance.TransitionDurationComputed;
         yield return new WaitForSeconds(transition_duration);
 
+        // The loading screen is fully shown before the game scene loads behind it.
         TransitionManager.Instance.FadeToLoadingScreen(transition_duration);
+        yield return new WaitForSeconds(transition_duration);
         SceneManager.LoadScene(GameSceneName);
 
         // One frame lets the game scene's Awake and Start run, where its managers subscribe.

@@ -13,10 +13,10 @@
 //   SetSerialized(target, member, value)  sets a field or an auto-property's backing field (any access level).
 //   MoveMouse / SetMouseButton / SetKey   feed the input stand-in ("f1", "ctrl", "alt", "shift"...).
 //   QuitRequested, LastOpenedUrl   set by Application.Quit() / Application.OpenURL(url).
-//   Logs, Errors                   every Debug.Log/LogError message in order; LogError ones only.
+//   Errors                         every Debug.LogError message in order.
 //   Reset()                        drops the whole world (prefabs and DontDestroyOnLoad objects too, no messages),
-//                                  scene builders, time, logs and the state of every stand-in module; PlayerPrefs
-//                                  then live in a fresh temporary data folder.
+//                                  scene builders, time, errors and the state of every stand-in module; PlayerPrefs
+//                                  then live in a fresh temporary data folder, and the previous reset's one is deleted.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,12 +28,11 @@ namespace UnityEngine
 {
     public static class Host
     {
-        private static readonly List<string> _logs = new();
         private static readonly List<string> _errors = new();
+        private static string _dataFolder;
 
         public static bool QuitRequested { get; internal set; }
         public static string LastOpenedUrl => Application.LastOpenedUrl;
-        public static IReadOnlyList<string> Logs => _logs;
         public static IReadOnlyList<string> Errors => _errors;
 
         public static void Step(float delta_time = 1f / 60f)
@@ -93,7 +92,6 @@ namespace UnityEngine
             Time.deltaTime = 0f;
             Time.unscaledDeltaTime = 0f;
             Random.Seed(0);
-            _logs.Clear();
             _errors.Clear();
             QuitRequested = false;
             Application.LastOpenedUrl = null;
@@ -101,17 +99,17 @@ namespace UnityEngine
             DG.Tweening.TweenManager.Reset();
             I2.Loc.LocalizationManager.Reset();
             PlayerPrefs.Reset();
-            Application.persistentDataPath = Directory.CreateTempSubdirectory("lunchbox-game-").FullName;
+            if (_dataFolder != null && Directory.Exists(_dataFolder))
+                Directory.Delete(_dataFolder, true);
+            Application.persistentDataPath = _dataFolder = Directory.CreateTempSubdirectory("lunchbox-game-").FullName;
             QualitySettings.Reset();
             EventSystems.EventSystem.current = null;
         }
 
-        internal static void Record(string message, bool is_error)
+        internal static void RecordError(string message)
         {
-            _logs.Add(message);
-            if (is_error)
-                _errors.Add(message);
-            Console.Out.WriteLine(is_error ? "ERROR: " + message : message);
+            _errors.Add(message);
+            Console.Out.WriteLine("ERROR: " + message);
         }
 
         // Calls the method on every enabled behaviour of the object that declares it (any access level).

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -14,6 +15,12 @@ public class LevelTests : GameTest
         Find<Button>("Level1Button").onClick.Invoke();
         Host.Run(0.5f);
         Assert.True(TransitionManager.Instance.TransitionCanvasGroup.alpha > 0.3f, "fading to black");
+        float loading_alpha = 0;
+        for (int frame = 0; frame < 150; frame++, Host.Step())
+        {
+            loading_alpha = Math.Max(loading_alpha, TransitionManager.Instance.LoadingScreenCanvasGroup.alpha);
+        }
+        Assert.Equal(1, loading_alpha);
 
         Play("wait 5");
         Assert.Equal(0, TransitionManager.Instance.TransitionCanvasGroup.alpha);

@@ -8,10 +8,6 @@ namespace I2.Loc
 {
     public static class LocalizationManager
     {
-        private static readonly HashSet<string> _dataColumns = new()
-        {
-            "Illustration", "Length", "Height", "IsHorizontal", "Flag", "Emote", "DataType", "DataContent", "Score",
-        };
         private static Dictionary<string, int> _columns;
         private static Dictionary<string, List<string>> _terms;
         private static List<string> _languages;
@@ -34,7 +30,7 @@ namespace I2.Loc
             }
         }
 
-        // The override names any column, a language or a data column; null for an unknown term or column.
+        // Every column after the key is a language, and the override may name any of them; null for an unknown term or column.
         public static string GetTranslation(string Term, string overrideLanguage = null)
         {
             Load();
@@ -66,7 +62,7 @@ namespace I2.Loc
             for (int i = 1; i < header.Count; i++)
             {
                 _columns.TryAdd(header[i], i);
-                if (!_dataColumns.Contains(header[i])) _languages.Add(header[i]);
+                _languages.Add(header[i]);
             }
             for (int i = 1; i < rows.Count; i++)
             {

@@ -28,9 +28,8 @@ namespace UnityEngine
 
         public float Evaluate(float time)
         {
-            // An unset curve (no keys) evaluates as identity so that tweens eased by it still move.
             if (keys.Length == 0)
-                return time;
+                return 0f;
             if (keys.Length == 1 || time <= keys[0].time)
                 return keys[0].value;
             if (time >= keys[^1].time)

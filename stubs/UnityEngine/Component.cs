@@ -38,10 +38,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-        public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool include_inactive = false) => _gameObject.GetComponentInChildren<T>(include_inactive);
         public T[] GetComponentsInChildren<T>(bool include_inactive = false) => _gameObject.GetComponentsInChildren<T>(include_inactive);
         public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
     }

@@ -88,12 +88,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool include_inactive = false)
-        {
-            T[] found = GetComponentsInChildren<T>(include_inactive);
-            return found.Length > 0 ? found[0] : default;
-        }
-
         public T[] GetComponentsInChildren<T>(bool include_inactive = false)
         {
             var found = new List<T>();

@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) => MathF.Abs(f);
-        public static int Abs(int i) => Math.Abs(i);
         public static float Exp(float power) => MathF.Exp(power);
         public static float Log10(float f) => MathF.Log10(f);
         public static float Round(float f) => MathF.Round(f, MidpointRounding.ToEven);

@@ -36,7 +36,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
@@ -70,7 +69,7 @@ namespace UnityEngine
                 if (!box.enabled || (layer_mask & (1 << box.gameObject.layer)) == 0) continue;
                 box.GetBounds(out var min, out var max);
                 if (SlabTest(origin, dir, min, max, out float distance) && distance <= max_distance)
-                    hits.Add(new RaycastHit { collider = box, point = origin + dir * distance, distance = distance });
+                    hits.Add(new RaycastHit { collider = box, distance = distance });
             }
             // OrderBy is stable, so equal distances keep hierarchy order.
             return hits.OrderBy(h => h.distance).ToList();

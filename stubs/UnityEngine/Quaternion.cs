@@ -63,7 +63,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex / Deg2Rad), Wrap(ey / Deg2Rad), Wrap(ez / Deg2Rad));
             }
-            set => this = Euler(value);
         }
 
         private static float Wrap(float degrees)

@@ -28,7 +28,7 @@ namespace UnityEngine
             set => localRotation = ParentRef is null ? value : Quaternion.Inverse(ParentRef.rotation) * Quaternion.Normalize(value);
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 lossyScale => ParentRef is null ? _localScale : Vector3.Scale(ParentRef.lossyScale, _localScale);
 
@@ -45,15 +45,9 @@ namespace UnityEngine
             return new Vector3(p.x / _localScale.x, p.y / _localScale.y, p.z / _localScale.z);
         }
 
-        public Transform parent
-        {
-            get => ParentRef;
-            set => SetParent(value);
-        }
+        public Transform parent => ParentRef;
 
         public Transform root => ParentRef is null ? this : ParentRef.root;
-        public int childCount => Children.Count;
-        public Transform GetChild(int index) => Children[index];
 
         public void SetAsLastSibling()
         {
@@ -62,19 +56,6 @@ namespace UnityEngine
                 return;
             siblings.Remove(this);
             siblings.Add(this);
-        }
-
-        // Finds a descendant by a path of names separated by '/'.
-        public Transform Find(string path)
-        {
-            Transform current = this;
-            foreach (string part in path.Split('/'))
-            {
-                current = current.Children.Find(child => child.name == part);
-                if (current is null)
-                    return null;
-            }
-            return current;
         }
 
         public void SetParent(Transform new_parent) => SetParent(new_parent, true);

@@ -25,7 +25,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> _listeners = new();
 
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => _listeners.Remove(call);
 
         public void Invoke(T0 arg0)
         {

@@ -1,23 +1,10 @@
-// Stand-in for visual effect graphs: keeps the vectors and events it was sent; nothing is drawn.
-using System.Collections.Generic;
-
+// Stand-in for visual effect graphs: takes the vectors and events it is sent; nothing is drawn.
 namespace UnityEngine.VFX
 {
     public class VisualEffect : Behaviour
     {
-        private readonly Dictionary<int, Vector3> _vectors = new();
+        public void SetVector3(int nameID, Vector3 value) { }
 
-        public int SentEventCount { get; private set; }
-        public int LastEventId { get; private set; }
-
-        public void SetVector3(int nameID, Vector3 value) => _vectors[nameID] = value;
-
-        public Vector3 GetVector3(int nameID) => _vectors.TryGetValue(nameID, out var value) ? value : default;
-
-        public void SendEvent(int eventNameID)
-        {
-            SentEventCount++;
-            LastEventId = eventNameID;
-        }
+        public void SendEvent(int eventNameID) { }
     }
 }
