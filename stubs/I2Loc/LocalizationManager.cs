@@ -10,7 +10,7 @@ namespace I2.Loc
     {
         private static Dictionary<string, int> _columns;
         private static Dictionary<string, List<string>> _terms;
-        private static List<string> _languages;
+        private static string _startLanguage;
         private static string _currentLanguage;
 
         public static string CurrentLanguage
@@ -24,7 +24,7 @@ namespace I2.Loc
             {
                 Load();
                 // Like the package, an unknown language name is ignored.
-                if (!_languages.Contains(value)) return;
+                if (value == null || !_columns.ContainsKey(value)) return;
                 _currentLanguage = value;
                 foreach (Localize localize in UnityEngine.Object.FindObjectsOfType<Localize>()) localize.OnLocalize();
             }
@@ -48,7 +48,7 @@ namespace I2.Loc
         internal static void Reset()
         {
             Load();
-            _currentLanguage = _languages.Count > 0 ? _languages[0] : null;
+            _currentLanguage = _startLanguage;
         }
 
         private static void Load()
@@ -56,19 +56,17 @@ namespace I2.Loc
             if (_terms != null) return;
             List<List<string>> rows = ParseCsv(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "I2Languages.csv")));
             _columns = new Dictionary<string, int>();
-            _languages = new List<string>();
             _terms = new Dictionary<string, List<string>>();
             List<string> header = rows.Count > 0 ? rows[0] : new List<string>();
             for (int i = 1; i < header.Count; i++)
             {
                 _columns.TryAdd(header[i], i);
-                _languages.Add(header[i]);
             }
             for (int i = 1; i < rows.Count; i++)
             {
                 if (rows[i][0] != "") _terms.TryAdd(rows[i][0], rows[i]);
             }
-            _currentLanguage = _languages.Count > 0 ? _languages[0] : null;
+            _currentLanguage = _startLanguage = header.Count > 1 ? header[1] : null;
         }
 
         // Comma separated; a quoted cell may hold commas, doubled quotes and line breaks.
