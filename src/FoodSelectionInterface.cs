@@ -107,9 +107,9 @@ public class FoodSelectionInterface : FullInterfaceBase
 
     private IEnumerator delete_all_flip_when_done()
     {
-        // Waits one flip plus two delay steps, e.g. 0.4 + 0.12 = 0.52 s; with more than three
-        // cards the last ones are still flipping when the guard clears.
-        yield return new WaitForSeconds(CardFlipDuration + CardFlipDelay * 2);
+        // Waits one flip plus one delay step per card after the first, e.g. 0.4 + 0.12 = 0.52 s
+        // for three cards.
+        yield return new WaitForSeconds(CardFlipDuration + CardFlipDelay * (_currentFoodItems.Count - 1));
         _cardAreFlipping = false;
     }
 
@@ -130,6 +130,8 @@ public class FoodSelectionInterface : FullInterfaceBase
     private void SetIsShown(bool is_shown, bool repopulate = false)
     {
         gameObject.SetActive(is_shown);
+        // Hiding stops the wait that clears the flipping guard, so showing again restarts it.
+        if (is_shown && _cardAreFlipping) StartCoroutine(delete_all_flip_when_done());
         if (is_shown && repopulate) Populate();
     }
 

@@ -37,7 +37,7 @@ public abstract class FullInterfaceBase : MonoBehaviour
             IsShown = false;
             
             // Deactivated in Awake when hidden at start, unless IsInitializedAtStart keeps it
-            // active.
+            // active until Start.
             gameObject.SetActive(IsInitializedAtStart);
             _canvasGroup.alpha = 0;
         }
@@ -49,7 +49,7 @@ public abstract class FullInterfaceBase : MonoBehaviour
 
     protected virtual void Start()
     {
-        
+        if (!IsShown && IsInitializedAtStart) gameObject.SetActive(false);
     }
     
     /// <summary>

@@ -148,7 +148,7 @@ public class ObjectPoolingManager : Singleton<ObjectPoolingManager>
 
             // Move to destination and wake up
             instance.transform.position = position;
-            instance.transform.rotation = rotation;
+            instance.transform.rotation = rotation.Equals(default(Quaternion)) ? Quaternion.identity : rotation;
 
             if (auto_wake)
             {

@@ -113,14 +113,14 @@ public class PoolableAudioSource : PoolableObject
         // Do not store if the audio clip is looping, otherwise add a wait which will put back the instance in the pool manager when it's done playing
         if (!_audioAsset.loop)
         {
-            // The wait uses clip length alone and ignores pitch and playback delay.
+            // The wait covers the playback delay and the clip played at its pitch.
             StartCoroutine(WaitForSoundToFinish());
         }
     }
 
     private IEnumerator WaitForSoundToFinish()
     {
-        yield return new WaitForSeconds(_audioSource.clip.length);
+        yield return new WaitForSeconds(_audioAsset.playbackDelay + _audioSource.clip.length / Mathf.Abs(_audioSource.pitch));
         ObjectPoolingManager.Instance.Put(this);
     }
 

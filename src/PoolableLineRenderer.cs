@@ -9,8 +9,8 @@ public class PoolableLineRenderer : PoolableObject
     private bool _isDotted = true;
 
     /// <summary>
-    /// Skips work when the style is unchanged; otherwise it creates a new material instance each
-    /// switch.
+    /// Skips work when the style is unchanged; otherwise it replaces its material instance with a
+    /// new one.
     /// </summary>
     public void SetDottedMaterial(bool is_dotted)
     {
@@ -19,6 +19,7 @@ public class PoolableLineRenderer : PoolableObject
             return;
         }
 
+        Destroy(lineRenderer.material);
         lineRenderer.material = new Material(is_dotted ? dottedMaterial : dashedMaterial);
 
         _isDotted = is_dotted;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Assets compare equal when their names hash the same, so two distinct assets with one name count
+/// Assets compare equal when their names are the same, so two distinct assets with one name count
 /// as equal.
 /// </summary>
 public class ScriptableObject_Base : ScriptableObject
@@ -17,8 +17,6 @@ public class ScriptableObject_Base : ScriptableObject
         {
             return false;
         }
-        // Compares hash codes only, so any object whose hash equals this name's hash counts as
-        // equal.
-        return GetHashCode() == other.GetHashCode();
+        return other is ScriptableObject_Base other_asset && name == other_asset.name;
     }
 }

@@ -21,6 +21,7 @@ public class TMPFormatter : MonoBehaviour
 	[Button]
 	public void UpdateLinksAppearance()
 	{
+		if (!_linkedText) _linkedText = GetComponent<TMP_Text>();
 		var formatted_text = _linkedText.text;
 
 		// The plus, minus and tuto markers are replaced before links.

@@ -19,6 +19,17 @@ public class AudioTests : GameTest
 
         Host.Run(0.5f);
         Assert.Empty(Object.FindObjectsOfType<PoolableAudioSource>());
+
+        // Half speed after a delay: the source plays on past the clip's length.
+        var slow = ScriptableObject.CreateInstance<AudioAsset_ScriptableObject>();
+        slow.audioClips = new[] { new AudioClip("Slow", 1f) };
+        slow.pitchRange = new Vector2(0.5f, 0.5f);
+        slow.playbackDelay = 0.5f;
+        AudioManager.Instance.PlayOneShot(slow);
+        Host.Run(2.25f);
+        Assert.Single(Playing());
+        Host.Run(0.5f);
+        Assert.Empty(Object.FindObjectsOfType<PoolableAudioSource>());
     }
 
     [Fact]

@@ -14,6 +14,8 @@ public class HelperTests
 {
     private sealed class Crate : PoolableObject { }
 
+    private sealed class Panel : FullInterfaceBase { }
+
     public HelperTests() => Host.Reset();
 
     private static void Near(Vector3 expected, Vector3 actual) => Assert.True(expected == actual, $"{expected} != {actual}");
@@ -221,6 +223,22 @@ public class HelperTests
             button.OnPointerClick(null);
             Assert.False(popup.gameObject.activeSelf);
         }
+    }
+
+    [Fact]
+    public void FullInterface_initialized_at_start_then_hidden()
+    {
+        var game_object = Inactive("Panel");
+        var panel = game_object.AddComponent<Panel>();
+        Host.SetSerialized(panel, "IsShownAtStart", false);
+        Host.SetSerialized(panel, "IsInitializedAtStart", true);
+        game_object.SetActive(true);
+        Assert.True(game_object.activeSelf);
+        Host.Step();
+        Assert.False(game_object.activeSelf);
+        panel.Show();
+        Host.Step();
+        Assert.True(game_object.activeSelf);
     }
 
     [Fact]

@@ -83,6 +83,12 @@ public class LevelTests : GameTest
         Assert.DoesNotContain("CardDescription", shown);
         Assert.Contains("WorldMap", shown);
         Assert.All(Object.FindObjectsOfType<FoodItemCardInterface>(), card => Assert.Equal(1f, card.transform.localScale.x));
+
+        // A choice made mid-flip hides the cards; back on them, the button flips them again.
+        details.onClick.Invoke();
+        Object.FindObjectsOfType<Button>().First(button => button.name == "SelectButton").onClick.Invoke();
+        Play("click BackButton", "wait 1", "click DetailsButton#1");
+        Assert.Contains("WorldMap", Show());
     }
 
     [Fact]

@@ -27,7 +27,7 @@ namespace UnityEngine
         private bool _started;
         private float _endTime;
 
-        // Pitch does not change the duration here: a clip plays for its length after the delay.
+        // Pitch is the playing speed: after the delay, a clip plays for its length over the pitch.
         public bool isPlaying => _started && clip != null && (loop || Time.time < _endTime);
 
         public void Play() => PlayDelayed(0f);
@@ -37,7 +37,7 @@ namespace UnityEngine
             // The engine refuses to play a disabled or inactive source.
             if (!enabled || !gameObject.activeInHierarchy) return;
             _started = true;
-            _endTime = Time.time + delay + (clip != null ? clip.length : 0f);
+            _endTime = Time.time + delay + (clip != null ? clip.length / Mathf.Abs(pitch) : 0f);
         }
 
         public void Stop() => _started = false;

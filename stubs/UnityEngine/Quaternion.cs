@@ -135,10 +135,12 @@ namespace UnityEngine
             return Normalize(new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w));
         }
 
-        // A zero quaternion (from `new Quaternion()`) counts as identity.
+        // A zero quaternion (from `new Quaternion()`) is no rotation: the engine reports it, and identity is used.
         internal static Quaternion Normalize(Quaternion q)
         {
             float length = MathF.Sqrt(Dot(q, q));
+            if (length < 1e-6f)
+                Debug.LogError($"Invalid rotation {q}: a zero quaternion");
             return length < 1e-6f ? identity : new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
         }
 
