@@ -14,6 +14,6 @@ public class BackButtonInterface : MonoBehaviour
     
     private void BackButton_OnClick()
     {
-        Singleton<MainMenuInterfaceManager>.Instance.GoBack();
+        MainMenuInterfaceManager.Instance.GoBack();
     }
 }

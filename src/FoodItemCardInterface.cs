@@ -77,7 +77,7 @@ public class FoodItemCardInterface : MonoBehaviour
 
         // All detail panels start hidden; SetDetailsActive later shows only the one matching the
         // data type.
-        MapParent.gameObject.SetActive(false);
+        MapParent.SetActive(false);
         SeasonParent.SetActive(false);
         NutriscoreParent.SetActive(false);
 
@@ -201,7 +201,7 @@ public class FoodItemCardInterface : MonoBehaviour
         {
             _foodSelectionInterface.ToggleDetails();
         }
-        catch (System.Exception e)
+        catch (Exception e)
         {
             Debug.LogError($"<color=#AA0000>Event Exception:</color> {e}");
         }
@@ -212,7 +212,7 @@ public class FoodItemCardInterface : MonoBehaviour
         {
             Select();
         }
-        catch (System.Exception e)
+        catch (Exception e)
         {
             Debug.LogError($"<color=#AA0000>Event Exception:</color> {e}\nStackTrace:\n{e.StackTrace}");
         }
@@ -230,7 +230,7 @@ public class FoodItemCardInterface : MonoBehaviour
         switch (_foodItemData.DataType)
         {
             case DataType.Map:
-                MapParent.gameObject.SetActive(is_active);
+                MapParent.SetActive(is_active);
                 break;
             case DataType.Nutriscore:
             case DataType.Logo:

@@ -9,13 +9,8 @@ public abstract class InterfaceManager<TInstance> : Singleton<TInstance>
         base.Awake();
 
         //RULE: on awake, enables child full interfaces
-        foreach (object child in transform)
+        foreach (UnityEngine.Transform child_transform in transform)
         {
-            if (child is not UnityEngine.Transform child_transform)
-            {
-                continue;
-            }
-
             FullInterfaceBase full_interface = child_transform.GetComponent<FullInterfaceBase>();
 
             if (full_interface)

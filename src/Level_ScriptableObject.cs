@@ -137,6 +137,6 @@ public class Level_ScriptableObject : ScriptableObject
     public int GetHighScore()
     {
         // Reads the score stored under this LevelIndex.
-        return Singleton<SaveManager>.Instance.GetLevelHighScore(LevelIndex);
+        return SaveManager.Instance.GetLevelHighScore(LevelIndex);
     }
 }

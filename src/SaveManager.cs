@@ -7,7 +7,7 @@ public class SaveManager : Singleton<SaveManager>
 
     public void ResetSave()
     {
-        Singleton<PopupManager>.Instance.SetAllEntriesDiscovered(false);
+        PopupManager.Instance.SetAllEntriesDiscovered(false);
 
         // Clears slots 0 through 15 (7 * 2 + 2 = 16); bypass_checks is needed because zero never
         // beats a stored score.

@@ -30,7 +30,7 @@ public class ScoreInterface : MonoBehaviour
     {
         if (new_phase == GamePhase.Finished)
         {
-            transform.DOScale((Vector3.one) * 1.5f, 2f);
+            transform.DOScale(Vector3.one * 1.5f, 2f);
         }
     }
 

@@ -86,7 +86,7 @@ public class SpriteScaleOnEnableHandler : MonoBehaviour
             if (is_active && !_isSpriteActive)
             {
                 //To spawn only once
-                StarsParticlesFeedbackManager.PlayParticles(Singleton<CameraManager>.Instance.MainCamera.ScreenToWorldPoint(transform.parent.position));
+                StarsParticlesFeedbackManager.PlayParticles(CameraManager.Instance.MainCamera.ScreenToWorldPoint(transform.parent.position));
             }
             // Always waits WaitToAppearDelay, for hiding too; ApparitionDelay is added only when
             // should_wait is true.

@@ -21,7 +21,7 @@ public class TMPLinkHandler : MonoBehaviour, IPointerClickHandler
 	public void OnPointerClick(PointerEventData eventData)
 	{
 		// A TextMeshProUGUI needs no camera here; other text uses the camera of the press event.
-		var cam = _linkedText as TextMeshProUGUI ? null : eventData.pressEventCamera;
+		var cam = _linkedText is TextMeshProUGUI ? null : eventData.pressEventCamera;
 		var link_index = TMP_TextUtilities.FindIntersectingLink(_linkedText, eventData.position, cam);
 
 		// -1 means the click hit no link.

@@ -41,8 +41,8 @@ public class TransitionManager : Singleton<TransitionManager>
         LoadingScreenCanvasGroup.alpha = 0;
         LoadingScreenCanvasGroup.blocksRaycasts = false;
 
-        Singleton<BootstrapManager>.Instance.LoadLevelFinalized += BootstrapManager_OnLoadLevelFinalized;
-        Singleton<BootstrapManager>.Instance.LoadLevelStarted += BootstrapManager_OnLoadLevelStarted;
+        BootstrapManager.Instance.LoadLevelFinalized += BootstrapManager_OnLoadLevelFinalized;
+        BootstrapManager.Instance.LoadLevelStarted += BootstrapManager_OnLoadLevelStarted;
     }
 
     /// <summary>
