@@ -13,10 +13,10 @@ public class FoodItemData
     public int SizeX { get; private set; }
     public int SizeY { get; private set; }
     public bool IsHorizontal { get; private set; }
-    public OriginFlag Flag { get; private set; }
     /// <summary>
     /// Flag falls back to OriginFlag.None when the cell does not parse.
     /// </summary>
+    public OriginFlag Flag { get; private set; }
     public FeedbackEmote Emote { get; private set; }
     /// <summary>
     /// DataType is None and DataContent null when the table gives no data type.

@@ -65,7 +65,7 @@ public class FoodSelectionInterface : FullInterfaceBase
                 // the flipping guard prevents that.
                 float originalXScale = t.localScale.x;
 
-                // Par carte : durée demi-demi = totalDuration / 2
+                // Each half of a card's flip takes half of CardFlipDuration.
                 float halfDuration = CardFlipDuration * 0.5f;
 
                 // Staggers the wave: with 0.06 s delay, the third card (index 2) starts 0.12 s
@@ -97,7 +97,7 @@ public class FoodSelectionInterface : FullInterfaceBase
                     t.DOScaleX(originalXScale, halfDuration).SetEase(CardFlipAnimationCurve)
                 );
             }
-            StartCoroutine(delete_all_flip_when_done());
+            StartCoroutine(ClearFlippingWhenDone());
         }
         catch (System.Exception e)
         {
@@ -105,7 +105,7 @@ public class FoodSelectionInterface : FullInterfaceBase
         }
     }
 
-    private IEnumerator delete_all_flip_when_done()
+    private IEnumerator ClearFlippingWhenDone()
     {
         // Waits one flip plus one delay step per card after the first, e.g. 0.4 + 0.12 = 0.52 s
         // for three cards.
@@ -131,7 +131,7 @@ public class FoodSelectionInterface : FullInterfaceBase
     {
         gameObject.SetActive(is_shown);
         // Hiding stops the wait that clears the flipping guard, so showing again restarts it.
-        if (is_shown && _cardAreFlipping) StartCoroutine(delete_all_flip_when_done());
+        if (is_shown && _cardAreFlipping) StartCoroutine(ClearFlippingWhenDone());
         if (is_shown && repopulate) Populate();
     }
 

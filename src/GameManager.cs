@@ -387,7 +387,7 @@ public class GameManager : Singleton<GameManager>
     /// </summary>
     public string GetSelectedFoodFeedback()
     {
-        //RULE: displays last selected item
+        //Displays last selected item
         return _selectedFoodItems[^1].FoodItemData.Feedback;
     }
 

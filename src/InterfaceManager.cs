@@ -8,7 +8,7 @@ public abstract class InterfaceManager<TInstance> : Singleton<TInstance>
     {
         base.Awake();
 
-        //RULE: on awake, enables child full interfaces
+        //On awake, enables child full interfaces
         foreach (UnityEngine.Transform child_transform in transform)
         {
             FullInterfaceBase full_interface = child_transform.GetComponent<FullInterfaceBase>();

@@ -17,7 +17,7 @@ public class MainMenuInterface : FullInterfaceBase
 			MainMenuInterfaceManager.Instance.ShowInterface(LevelSelectionInterface);
 		}
 
-		LevelSelectionButton.onClick.AddListener(LevelSelectionButton_OnCLick);
+		LevelSelectionButton.onClick.AddListener(LevelSelectionButton_OnClick);
 		SettingsButton.onClick.AddListener(SettingsButton_OnClick);
 		CreditsButton.onClick.AddListener(CreditsButton_OnClick);
 		EduDocButton.onClick.AddListener(EduDocButton_OnClick);
@@ -27,7 +27,7 @@ public class MainMenuInterface : FullInterfaceBase
 		QuitButton.gameObject.SetActive(!Application.isMobilePlatform);
 	}
 
-	private void LevelSelectionButton_OnCLick()
+	private void LevelSelectionButton_OnClick()
 	{
 		MainMenuInterfaceManager.Instance.ShowInterface(LevelSelectionInterface);
 	}

@@ -106,10 +106,10 @@ public static class MathHelper
     public static Vector3 ClosestPointOnSegment(Vector3 point, Vector3 line_start, Vector3 line_end)
     {
         var segment = line_end - line_start;
-        float length_tiny = segment.sqrMagnitude;
+        float squared_length = segment.sqrMagnitude;
 
         // line_start and line_end are basically the same point
-        if (length_tiny == 0f)
+        if (squared_length == 0f)
         {
             return line_start;
         }
@@ -118,7 +118,7 @@ public static class MathHelper
         // between the endpoints.
         float t = ((point.x - line_start.x) * (line_end.x - line_start.x) +
                    (point.y - line_start.y) * (line_end.y - line_start.y) +
-                   (point.z - line_start.z) * (line_end.z - line_start.z)) / length_tiny;
+                   (point.z - line_start.z) * (line_end.z - line_start.z)) / squared_length;
         t = Mathf.Clamp(t, 0f, 1f);
 
         return new Vector3(line_start.x + t * (line_end.x - line_start.x),

@@ -25,7 +25,7 @@ public class SettingsInterface : FullInterfaceBase
 	/// </summary>
 	public void OnEnable()
 	{
-		StartCoroutine(Wait());
+		StartCoroutine(LoadStoredVolumes());
 	}
 
 	private void BackButton_OnClicked()
@@ -79,7 +79,7 @@ public class SettingsInterface : FullInterfaceBase
 	/// Waits until AudioManager exists, since setting slider values fires the volume callbacks that
 	/// use it.
 	/// </summary>
-	IEnumerator Wait()
+	IEnumerator LoadStoredVolumes()
 	{
 		while (!AudioManager.Instance)
 			yield return null;
