@@ -207,7 +207,7 @@ public static class MathHelper
         var points_list = points.ToList();
         
         // Empty input divides by zero count, giving non-finite components.
-        return points_list.Aggregate(new Vector3(0,0,0), (s, v) => s + v) / points_list.Count;
+        return points_list.Aggregate(Vector3.zero, (s, v) => s + v) / points_list.Count;
     }
 
     [Serializable]

@@ -134,7 +134,7 @@ public class SpriteScaleOnEnableHandler : MonoBehaviour
                 // rotation was.
                 sequence.Join(spriteRectTransform.DORotate(new Vector3(0f, 0f, -RotationAngle), DisappearDuration)
                     .SetEase(DisappearRotationAnimationCurve));
-                sequence.Join(_spriteImage.DOColor(new Color(0, 0, 0, 0), DisappearDuration).SetEase(DisappearColorAnimationCurve));
+                sequence.Join(_spriteImage.DOColor(Color.clear, DisappearDuration).SetEase(DisappearColorAnimationCurve));
                 
                 // The loss sound plays only if the sprite was actually shown, so hiding an already
                 // hidden star stays silent.
