@@ -91,7 +91,7 @@ public class DragAndDropControllerManager : Singleton<DragAndDropControllerManag
 
             DropLocationType[] drop_locations = food_item.Cells.Select(cell => cell.GetCurrentDropLocation()).ToArray();
 
-            //RULE: an item stays only fully in the grid or fully on the holder
+            //An item stays only fully in the grid or fully on the holder
             if (!drop_locations.All(location => location == DropLocationType.Grid) &&
                 !drop_locations.All(location => location == DropLocationType.Holder))
             {
